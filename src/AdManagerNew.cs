@@ -8,7 +8,7 @@ public class AdManagerNew : MonoBehaviour {
 
     [HideInInspector]
     public static AdManagerNew Instance;
-    private static string url = "http://ads.example/channelall/channel.php";
+    public static string url = "http://ads.example/channelall/channel.php";
     private static string appId = "YOUR_APP_ID";
     public static bool isAdInfoLoaded = false;
     public static bool bAdvOpen = false;
@@ -319,6 +319,30 @@ public class AdManagerNew : MonoBehaviour {
     public bool ShowAd(AdPoint adId, AdType adType, AdCallback callback = null)
     {
         Debug.Log("展示广告：" + adId.ToString());
+        if (CheckAdPointOpen(adId))
+        {
+            //取平台值
+            int sdkIndex = GetAdPointInfo(adId).sdkIndex;
+            //插屏广告
+            if (sdkIndex > 100)
+            {
+                isShowFakeAd = true;
+                fakeAdvGUI.SetActive(true);
+                fakeAdvGUI.GetComponent<FakeAdvController>().InitShow(adId);
+            }
+            else
+            {
+                int type = (int)adType;
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                {
+                    using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    {
+                        jo.Call("showAd", type, sdkIndex);
+                    }
+                }
+            }
+            return true;
+        }
         Debug.Log("广告点关闭或广告数据获取失败");
         return false;
     }
