@@ -15,4 +15,8 @@ public class Button2 : MonoBehaviour {
 	void onGUIDown(Touch pTouch){
 		Debug.Log (this.gameObject.name + " Down");
 	}
+	
+	void onGUIUp(Touch pTouch){
+		Debug.Log (this.gameObject.name + " Up");
+	}
 }
