@@ -500,7 +500,7 @@ namespace UnityEngine
         {
             Time.deltaTime = seconds * Time.timeScale;
             MonoBehaviour[] live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToArray();
-            foreach (MonoBehaviour b in live.Where(b => b.enabled && !b.started))
+            foreach (MonoBehaviour b in live.Where(b => b.enabled && !b.started && b.gameObject.activeInHierarchy))
             {
                 b.started = true;
                 Call(b, "Start");

@@ -39,7 +39,6 @@ public class AdTests : SceneTest
     [Fact]
     public void APointIsOpenOnlyWhenLoadedAndBothSwitchesAreOn()
     {
-        Engine.Frame(0.01f);
         Assert.False(Ads.CheckAdPointOpen(AdPoint.IntervalMainMenuShow));
         Load();
         Assert.True(Ads.CheckAdPointOpen(AdPoint.IntervalMainMenuShow));
