@@ -31,7 +31,7 @@ public class LobbyTests : SceneTest
         Send("UI Root", "GetReward");
         Assert.Equal(2, PlayerPrefs.GetInt("SuperHeroChip"));
         Send("UI Root", "CloseWindow");
-        Assert.Null(Find("SignWindow"));
+        Assert.Null(GameObject.Find("SignWindow"));
     }
 
     [Fact]
@@ -72,12 +72,12 @@ public class LobbyTests : SceneTest
         Run(0.05f);
         PlayerPrefs.SetInt("FantasyCoins", 30);
         Send("UI Root", "SetFantastCoins");
-        Assert.Equal("30", Find("FantasyCoinsLabel").GetComponent<UILabel>().text);
+        Assert.Equal("30", GameObject.Find("FantasyCoinsLabel").GetComponent<UILabel>().text);
         Send("UI Root", "SetStageFantastCoins");
-        Assert.Equal("30", Find("StageFantasyCoinsLabel").GetComponent<UILabel>().text);
+        Assert.Equal("30", GameObject.Find("StageFantasyCoinsLabel").GetComponent<UILabel>().text);
         Assert.Equal(~(1 << 8), Camera.main.cullingMask);
         Send("UI Root", "CloseStageFantasyCoins");
-        Assert.Null(Find("StageFantasyWindow"));
+        Assert.Null(GameObject.Find("StageFantasyWindow"));
     }
 
     [Fact]
@@ -90,12 +90,12 @@ public class LobbyTests : SceneTest
         Assert.Equal(50, LobbyMenuManager.Instance.ChipCount);
         Assert.Equal("SuperHeroChipBG", LobbyMenuManager.Instance.AwakenWindowBGTexture.mainTexture.name);
         Send("UI Root", "ShowAwakenWindow");
-        Assert.Null(Find("MainLobbyUI"));
+        Assert.Null(GameObject.Find("MainLobbyUI"));
         Send("UI Root", "PurchaseButtonDown");
         Assert.Equal(0, PlayerPrefs.GetInt("HeroChip"));
         Assert.Equal(1, PlayerPrefs.GetInt("awaken6040006"));
-        Assert.Equal("1", Find("AwakenLevelLabel").GetComponent<UILabel>().text);
-        Assert.Null(Find("AwakeWindow"));
+        Assert.Equal("1", GameObject.Find("AwakenLevelLabel").GetComponent<UILabel>().text);
+        Assert.Null(GameObject.Find("AwakeWindow"));
     }
 
     [Fact]
@@ -109,7 +109,7 @@ public class LobbyTests : SceneTest
         Assert.Equal("HeroChipBG", LobbyMenuManager.Instance.AwakenWindowBGTexture.mainTexture.name);
         Send("UI Root", "PurchaseButtonDown");
         Assert.Equal(19, PlayerPrefs.GetInt("HeroChip"));
-        Assert.NotNull(Find("HeroChipPurchaseWindow"));
+        Assert.NotNull(GameObject.Find("HeroChipPurchaseWindow"));
         Send("UI Root", "GetHeroChop");
         Send("UI Root", "GetSuperHeroChop");
         Assert.Contains("Android pay(HeroChip25)", log.ToString());
@@ -123,11 +123,11 @@ public class LobbyTests : SceneTest
         Run(0.05f);
         Send("UI Root", "ShowAwakenWindow");
         Send("UI Root", "CloseAwakenWindow");
-        Assert.Null(Find("AwakeWindow"));
+        Assert.Null(GameObject.Find("AwakeWindow"));
         Run(0.1f);
-        Assert.Null(Find("MainLobbyUI"));
+        Assert.Null(GameObject.Find("MainLobbyUI"));
         Run(0.1f);
-        Assert.NotNull(Find("MainLobbyUI"));
+        Assert.NotNull(GameObject.Find("MainLobbyUI"));
     }
 
     [Fact]
@@ -135,11 +135,11 @@ public class LobbyTests : SceneTest
     {
         Run(0.05f);
         Send("UI Root", "SetDropText", "获得金币100");
-        Assert.Equal("获得金币100", Find("DropLabel(Clone)").GetComponent<UILabel>().text);
+        Assert.Equal("获得金币100", GameObject.Find("DropLabel(Clone)").GetComponent<UILabel>().text);
         Send("UI Root", "CloseFirstPanel");
-        Assert.Null(Find("FirstPanel"));
+        Assert.Null(GameObject.Find("FirstPanel"));
         Send("UI Root", "OpenRareWindow");
-        Assert.NotNull(Find("RareBoxWindow"));
+        Assert.NotNull(GameObject.Find("RareBoxWindow"));
         Assert.Equal(0f, Time.timeScale);
         Send("UI Root", "SetGold", 7);
         Assert.Equal(7, UIManager.Instance.Gold);

@@ -28,11 +28,6 @@ public abstract class SceneTest : IDisposable
         Console.SetOut(stdout);
     }
 
-    protected static GameObject Find(string name)
-    {
-        return GameObject.Find(name);
-    }
-
     protected static void Send(string name, string method, object value = null)
     {
         GameObject.Find(name).SendMessage(method, value);

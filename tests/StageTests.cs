@@ -6,7 +6,7 @@ public class StageTests : SceneTest
 {
     static void Enter(string drop, string collider = "Player")
     {
-        Find(drop).SendMessage("OnTriggerEnter", Find(collider).GetComponent<Collider>());
+        GameObject.Find(drop).SendMessage("OnTriggerEnter", GameObject.Find(collider).GetComponent<Collider>());
         Engine.Frame(0.01f);
     }
 
@@ -17,15 +17,15 @@ public class StageTests : SceneTest
         Send("ManagerStage", "OpenHeroChipPurchaseWindow");
         Send("ManagerStage", "OpenSuperHeroChipPurchaseWindow");
         Assert.Equal(0f, Time.timeScale);
-        Assert.NotNull(Find("StageSuperHeroChipWindow"));
+        Assert.NotNull(GameObject.Find("StageSuperHeroChipWindow"));
         Send("ManagerStage", "CancelButtonDown");
         Assert.Equal(1f, Time.timeScale);
-        Assert.Null(Find("StageHeroChipWindow"));
-        Assert.Null(Find("StageSuperHeroChipWindow"));
+        Assert.Null(GameObject.Find("StageHeroChipWindow"));
+        Assert.Null(GameObject.Find("StageSuperHeroChipWindow"));
         UIManager.Instance.OpenHeroChipPurchaseWindow();
         UIManager.Instance.OpenSuperHeroChipPurchaseWindow();
-        Assert.NotNull(Find("HeroChipPurchaseWindow"));
-        Assert.NotNull(Find("SuperHeroChipPurchaseWindow"));
+        Assert.NotNull(GameObject.Find("HeroChipPurchaseWindow"));
+        Assert.NotNull(GameObject.Find("SuperHeroChipPurchaseWindow"));
     }
 
     [Fact]
@@ -35,9 +35,9 @@ public class StageTests : SceneTest
         PlayerPrefs.SetInt("FantasyCoins", 49);
         Send("ManagerStage", "GetHeroPurchase");
         Assert.DoesNotContain("pay(", log.ToString());
-        Assert.NotNull(Find("StageCoinsWindow"));
+        Assert.NotNull(GameObject.Find("StageCoinsWindow"));
         Send("ManagerStage", "closeBuyFantastCoinWindow");
-        Assert.Null(Find("StageCoinsWindow"));
+        Assert.Null(GameObject.Find("StageCoinsWindow"));
         PlayerPrefs.SetInt("FantasyCoins", 50);
         Send("ManagerStage", "GetHeroPurchase");
         Send("ManagerStage", "GetSuperHeroPurchase");
@@ -57,9 +57,9 @@ public class StageTests : SceneTest
         Assert.Equal(5, PlayerPrefs.GetInt("FantasyCoins"));
         Assert.Equal(1, PlayerPrefs.GetInt("HeroChip"));
         Assert.Equal(1, PlayerPrefs.GetInt("SuperHeroChip"));
-        Assert.Null(Find("Drop1"));
+        Assert.Null(GameObject.Find("Drop1"));
         Assert.Equal(4, Engine.objects.Count(o => o.name == "DropLabel(Clone)"));
-        Assert.Equal("5", Find("StageFantasyCoinsLabel").GetComponent<UILabel>().text);
+        Assert.Equal("5", GameObject.Find("StageFantasyCoinsLabel").GetComponent<UILabel>().text);
     }
 
     [Fact]
@@ -68,7 +68,7 @@ public class StageTests : SceneTest
         Run(0.05f);
         new GameObject("Enemy").AddComponent<Collider>();
         Enter("Drop1", "Enemy");
-        Assert.NotNull(Find("Drop1"));
+        Assert.NotNull(GameObject.Find("Drop1"));
         Assert.Equal(0, PlayerPrefs.GetInt("Gold"));
     }
 
@@ -77,13 +77,13 @@ public class StageTests : SceneTest
     public void TheWeightedTableGivesEachRewardAndShiftsCoinsAway()
     {
         Run(0.05f);
-        GameObject drop = Find("Drop");
+        GameObject drop = GameObject.Find("Drop");
         drop.SetActive(false);
         for (int i = 0; i < 200; i++)
         {
             GameObject copy = (GameObject)Object.Instantiate(drop);
             copy.SetActive(true);
-            copy.SendMessage("OnTriggerEnter", Find("Player").GetComponent<Collider>());
+            copy.SendMessage("OnTriggerEnter", GameObject.Find("Player").GetComponent<Collider>());
         }
         Engine.Frame(0.01f);
         Assert.True(PlayerPrefs.GetInt("Gold") > 0);
@@ -91,16 +91,16 @@ public class StageTests : SceneTest
         Assert.True(PlayerPrefs.GetInt("SuperHeroChip") > 0);
         Assert.True(PlayerPrefs.GetInt("Kill") > 0);
         Assert.Equal(25, PlayerPrefs.GetInt("FantasyCoins"));
-        Assert.Null(Find("Drop(Clone)"));
+        Assert.Null(GameObject.Find("Drop(Clone)"));
     }
 
     [Fact]
     public void ButtonsAnimateAndAnswerTouches()
     {
         Run(1.0f);
-        Assert.Equal(11, Find("Button2").GetComponent<GUIQuadObj>().currentFrame);
+        Assert.Equal(11, GameObject.Find("Button2").GetComponent<GUIQuadObj>().currentFrame);
         Run(1.0f);
-        Assert.Equal(13, Find("Button2").GetComponent<GUIQuadObj>().currentFrame);
+        Assert.Equal(13, GameObject.Find("Button2").GetComponent<GUIQuadObj>().currentFrame);
         foreach (string button in new[] { "Button2", "Button4" })
         {
             Send(button, "onGUIDown", new Touch());
