@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -33,7 +34,7 @@ public class SignManager : MonoBehaviour
         if (PlayerPrefs.HasKey("GetLastSignTime"))
         {
             string lastTime = PlayerPrefs.GetString("GetLastSignTime");
-            DateTime _lastTime = Convert.ToDateTime(lastTime);
+            DateTime _lastTime = Convert.ToDateTime(lastTime, CultureInfo.InvariantCulture);
             // If the device clock is earlier than the stored day, no claim unlocks.
             if (DateTime.Now > _lastTime)
             {
@@ -72,7 +73,7 @@ public class SignManager : MonoBehaviour
                 if (PlayerPrefs.HasKey("GetLastSignTime"))
                 {
                     string lastTime = PlayerPrefs.GetString("GetLastSignTime");
-                    DateTime _lastTime = Convert.ToDateTime(lastTime);
+                    DateTime _lastTime = Convert.ToDateTime(lastTime, CultureInfo.InvariantCulture);
                     if (DateTime.Now > _lastTime)
                     {
                         if (DateTime.Now.Date > _lastTime.Date)
@@ -111,9 +112,9 @@ public class SignManager : MonoBehaviour
             // 24 hours later.
             DateTime byday = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
 
-            // It is written with the current culture's date format and read back by
-            // Convert.ToDateTime in Refresh.
-            PlayerPrefs.SetString("GetLastSignTime", byday.ToString());
+            // It is written in the invariant culture's format and read back the same way by
+            // Convert.ToDateTime in Refresh, so a change of the device's language or region keeps it.
+            PlayerPrefs.SetString("GetLastSignTime", byday.ToString(CultureInfo.InvariantCulture));
             PlayerPrefs.SetInt("RewardSing" + RewardIndex, 1);
             switch (RewardIndex)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -12,7 +13,7 @@ public class LobbyTests : SceneTest
     static void SignedYesterday(int days)
     {
         for (int i = 0; i < days; i++) PlayerPrefs.SetInt("RewardSing" + i, 1);
-        PlayerPrefs.SetString("GetLastSignTime", DateTime.Today.AddDays(-1).ToString());
+        PlayerPrefs.SetString("GetLastSignTime", DateTime.Today.AddDays(-1).ToString(CultureInfo.InvariantCulture));
         Send("UI Root", "Refresh");
     }
 
@@ -56,7 +57,7 @@ public class LobbyTests : SceneTest
     {
         Run(0.05f);
         for (int i = 0; i < 7; i++) PlayerPrefs.SetInt("RewardSing" + i, 1);
-        PlayerPrefs.SetString("GetLastSignTime", DateTime.Today.ToString());
+        PlayerPrefs.SetString("GetLastSignTime", DateTime.Today.ToString(CultureInfo.InvariantCulture));
         Send("UI Root", "Refresh");
         Assert.Equal("Registration_7Day_Done", Icon(7));
         Assert.False(SignManager.Instance.isCanGet);
@@ -64,6 +65,27 @@ public class LobbyTests : SceneTest
         Assert.Equal("Registration_1Day_ING", Icon(1));
         Assert.Equal("Registration_7Day_Norm", Icon(7));
         Assert.True(SignManager.Instance.isCanGet);
+    }
+
+    [Fact]
+    public void AClaimStaysReadableAfterTheDeviceLanguageChanges()
+    {
+        Run(0.05f);
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("zh-TW");
+            Send("UI Root", "GetReward");
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Send("UI Root", "Refresh");
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.Equal("Registration_1Day_Done", Icon(1));
+        Assert.False(SignManager.Instance.isCanGet);
     }
 
     [Fact]
