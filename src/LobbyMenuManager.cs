@@ -52,9 +52,9 @@ public class LobbyMenuManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sets the shard type and cost for the selected hero. The two lists are 20 shards with texture
-	/// 0 and 50 shards with texture 1. An id not listed keeps the previous ChipCount, isHeroChip
-	/// and texture.
+	/// Sets the shard type and cost for the selected hero. The two lists are 20 hero shards with
+	/// texture 0 and 50 super hero shards with texture 1. An id not listed keeps the previous
+	/// ChipCount, isHeroChip and texture.
 	/// </summary>
 	public void ShowAwakenButton(bool isOpen)
 	{
@@ -101,22 +101,22 @@ public class LobbyMenuManager : MonoBehaviour
 				AwakenWindowBGTexture.mainTexture = AwakenChipTextures[0];
 				break;
 			case 6040006:
-				isHeroChip = true;
+				isHeroChip = false;
 				ChipCount = 50;
 				AwakenWindowBGTexture.mainTexture = AwakenChipTextures[1];
 				break;
 			case 6030005:
-				isHeroChip = true;
+				isHeroChip = false;
 				ChipCount = 50;
 				AwakenWindowBGTexture.mainTexture = AwakenChipTextures[1];
 				break;
 			case 6040007:
-				isHeroChip = true;
+				isHeroChip = false;
 				ChipCount = 50;
 				AwakenWindowBGTexture.mainTexture = AwakenChipTextures[1];
 				break;
 			case 6030006:
-				isHeroChip = true;
+				isHeroChip = false;
 				ChipCount = 50;
 				AwakenWindowBGTexture.mainTexture = AwakenChipTextures[1];
 				break;

@@ -108,13 +108,15 @@ public class LobbyTests : SceneTest
         Run(0.05f);
         PlayerPrefs.SetInt("SelectHeroID", 6040006);
         PlayerPrefs.SetInt("HeroChip", 50);
+        PlayerPrefs.SetInt("SuperHeroChip", 50);
         Send("UI Root", "ShowAwakenButton", true);
         Assert.Equal(50, LobbyMenuManager.Instance.ChipCount);
         Assert.Equal("SuperHeroChipBG", LobbyMenuManager.Instance.AwakenWindowBGTexture.mainTexture.name);
         Send("UI Root", "ShowAwakenWindow");
         Assert.Null(GameObject.Find("MainLobbyUI"));
         Send("UI Root", "PurchaseButtonDown");
-        Assert.Equal(0, PlayerPrefs.GetInt("HeroChip"));
+        Assert.Equal(0, PlayerPrefs.GetInt("SuperHeroChip"));
+        Assert.Equal(50, PlayerPrefs.GetInt("HeroChip"));
         Assert.Equal(1, PlayerPrefs.GetInt("awaken6040006"));
         Assert.Equal("1", GameObject.Find("AwakenLevelLabel").GetComponent<UILabel>().text);
         Assert.Null(GameObject.Find("AwakeWindow"));
