@@ -53,13 +53,13 @@ public class ItemDropTrigger : MonoBehaviour
 				OpenChance[1] = 0;
 				OpenChance[5] += 10;
 			}
-			// Each index owns the range (Chance, Chance+weight]. For example, a roll of 25 passes
-			// 10 and 20 and falls in (20,30], which selects index 2.
+			// Each index owns the range [Chance, Chance+weight). For example, a roll of 25 passes
+			// 10 and 20 and falls in [20,30), which selects index 2.
 			for(int i = 0; i < OpenChance.Count; i++)
 			{
 				int TempChance = Chance + OpenChance[i];
 				
-				if(TempChance >= RandomValue && RandomValue > Chance)
+				if(TempChance > RandomValue && RandomValue >= Chance)
 				{
 					print("Got Type:"+i);
 					OpenItem(i);
