@@ -61,6 +61,7 @@ public class FakeAdvController : MonoBehaviour {
             closeSpriteObj.SetActive(true);
             hasPicLoaded = true;
         }
+        www.Dispose();
     }
 
     public void CloseAdv()

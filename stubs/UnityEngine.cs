@@ -259,10 +259,11 @@ namespace UnityEngine
     }
 
     // A download through HttpClient; a coroutine that yields it waits until it is done.
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         readonly Task download;
+        HttpResponseMessage response;
 
         public WWW(string url)
         {
@@ -273,7 +274,7 @@ namespace UnityEngine
         {
             try
             {
-                HttpResponseMessage response = await client.GetAsync(url);
+                response = await client.GetAsync(url);
                 bytes = await response.Content.ReadAsByteArrayAsync();
                 if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
             }
@@ -288,6 +289,11 @@ namespace UnityEngine
         public byte[] bytes { get; private set; }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
         public Texture2D texture { get { return new Texture2D(bytes); } }
+
+        public void Dispose()
+        {
+            if (response != null) response.Dispose();
+        }
     }
 
     public class Texture : Object
