@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class StageManager : MonoBehaviour
 {
-    public static StageManager Instnace;
+    public static StageManager Instance;
 
     public GameObject HeroChipPurchaseWindow;
     public GameObject SuperHeroChipPurchaseWindow;
@@ -10,7 +10,7 @@ public class StageManager : MonoBehaviour
 
     void Awake()
     {
-        Instnace = this;
+        Instance = this;
     }
     
     /// <summary>
