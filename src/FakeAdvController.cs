@@ -56,8 +56,8 @@ public class FakeAdvController : MonoBehaviour {
         else
         {
             Texture2D tex2d = www.texture;
-            Sprite m_sprite = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), new Vector2(0.5f, 0.5f));
-            advSprite.sprite = m_sprite;
+            Sprite sprite = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), new Vector2(0.5f, 0.5f));
+            advSprite.sprite = sprite;
             closeSpriteObj.SetActive(true);
             hasPicLoaded = true;
         }

@@ -23,11 +23,11 @@ public class UIManager : MonoBehaviour {
 	{
         DCamera.SetActive(true);
         // Loads the prefab from Resources on every call, and each call adds another label object.
-        GameObject Label1 = Resources.Load("Prefabs/DropLabel") as GameObject;
-        GameObject LabelPrefab = Instantiate(Label1) as GameObject;
+        GameObject LabelPrefab = Resources.Load("Prefabs/DropLabel") as GameObject;
+        GameObject Label = Instantiate(LabelPrefab) as GameObject;
         // The label has no parent, so this local position is the world origin.
-        LabelPrefab.transform.localPosition = new Vector3(0, 0, 0);
-        LabelPrefab.GetComponent<UILabel>().text = Text;
+        Label.transform.localPosition = new Vector3(0, 0, 0);
+        Label.GetComponent<UILabel>().text = Text;
     }
 
     public void CloseFirstPanel()
